@@ -38,4 +38,16 @@ namespace velralix.My {
             }
         }
     }
+    
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal static class MySettingsProperty {
+        
+        [global::System.ComponentModel.Design.HelpKeywordAttribute("My.Settings")]
+        internal static global::velralix.My.MySettings Settings {
+            get {
+                return global::velralix.My.MySettings.Default;
+            }
+        }
+    }
 }
