@@ -22,8 +22,6 @@ namespace velralix
 
         public object Generate_KEY()
         {
-            object result = default;
-
             if (string.IsNullOrEmpty(My.MySettingsProperty.Settings.chave))
             {
                 var _rand = RandomNumberGenerator.Create();
@@ -40,7 +38,7 @@ namespace velralix
                 My.MySettingsProperty.Settings.Reload();
             }
 
-            return result;
+            return null;
         }
 
         private static int ProximoNumero(RandomNumberGenerator rng, int maximo)
@@ -53,8 +51,7 @@ namespace velralix
         public object Set_URL_API(string url)
         {
             url_api = url;
-            object result = default;
-            return result;
+            return null;
         }
 
         public object Get_Key()
@@ -67,7 +64,6 @@ namespace velralix
             My.MySettingsProperty.Settings.ads = false;
             My.MySettingsProperty.Settings.Save();
             My.MySettingsProperty.Settings.Reload();
-            object result = default;
             string responseFromServer;
             HttpWebRequest request;
             HttpWebResponse response = null;
@@ -98,7 +94,7 @@ namespace velralix
                 Interaction.MsgBox(ex.Message, MsgBoxStyle.Critical, "Sistema de Licença");
             }
 
-            return result;
+            return null;
         }
 
         public object Get_Status_KEY()
@@ -108,8 +104,6 @@ namespace velralix
 
         public object Get_Data_Key()
         {
-            object result = default;
-
             string responseFromServer;
             HttpWebRequest request;
             HttpWebResponse response = null;
@@ -138,7 +132,7 @@ namespace velralix
                 Interaction.MsgBox(ex.Message, MsgBoxStyle.Critical, "Sistema de Licença");
             }
 
-            return result;
+            return null;
         }
 
         public object Get_Data(string dado)
