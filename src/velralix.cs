@@ -75,7 +75,7 @@ namespace velralix
                 responseFromServer = sr.ReadToEnd();
                 JObject resposta = JObject.Parse(responseFromServer);
                 string result_valor = resposta.SelectToken("codigo").ToString();
-                if (result_valor == Conversions.ToString(0))
+                if (result_valor == "0")
                 {
                     if (Conversions.ToBoolean(resposta.SelectToken("liberado").ToString()))
                     {
@@ -86,7 +86,7 @@ namespace velralix
 
                     Interaction.MsgBox(resposta.SelectToken("mensagem").ToString(), MsgBoxStyle.Information, "Sistema de Licença");
                 }
-                else if (result_valor == Conversions.ToString(1))
+                else if (result_valor == "1")
                     Interaction.MsgBox(resposta.SelectToken("mensagem").ToString(), MsgBoxStyle.Exclamation, "Sistema de Licença");
             }
             catch (Exception ex)

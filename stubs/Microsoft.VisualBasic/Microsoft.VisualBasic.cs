@@ -26,11 +26,6 @@ namespace Microsoft.VisualBasic.CompilerServices
 {
     public static class Conversions
     {
-        public static string ToString(int Value)
-        {
-            return Value.ToString();
-        }
-
         public static string ToString(DateTime Value)
         {
             return Value.ToString();
